@@ -308,7 +308,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                     bucketIdentifier = mono.gameObject;
                 }
 
-                if (bucketMode == BucketMode.Global)
+                if (bucketMode == BucketMode.Default)
                 {
                     bucketIdentifier = FeatherSettings.DefaultBucketIdentifier;
                 }

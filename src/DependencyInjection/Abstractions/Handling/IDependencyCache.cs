@@ -12,6 +12,9 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Abstractions.Handling
         FieldInfo[] GetInjectableFields(Type targetType);
         PropertyInfo[] GetInjectableProperties(Type targetType);
         MethodInfo[] GetInjectableMethods(Type targetType);
+        /// <summary>
+        /// The provider expects these methods to carry ProvideAttribute or ProvideAllAttribute.
+        /// </summary>
         MethodInfo[] GetProvidableMethods(Type targetType);
     }
 }
