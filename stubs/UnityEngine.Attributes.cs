@@ -17,9 +17,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public class DefaultExecutionOrder : Attribute
     {
-        public DefaultExecutionOrder(int order) => this.order = order;
-
-        public int order { get; }
+        public DefaultExecutionOrder(int order)
+        {
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -30,9 +30,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public HeaderAttribute(string header) => this.header = header;
-
-        public string header { get; }
+        public HeaderAttribute(string header)
+        {
+        }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
