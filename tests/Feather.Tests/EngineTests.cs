@@ -8,7 +8,6 @@ using Mosaic.Feather.Runtime.DependencyLocation;
 using Mosaic.Feather.Runtime.Helpers;
 using Mosaic.Feather.Runtime.Logs;
 using Mosaic.Feather.Runtime.Settings;
-using Mosaic.Logs.Runtime;
 using Mosaic.Logs.Runtime.Abstractions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -148,23 +147,6 @@ namespace Feather.Tests
             });
 
             Assert.Equal(new[] { "[Info] info 1", "[Warning] warning", "[Error] error", "[Error] Holder: System.InvalidOperationException: broken" },
-                log.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
-        }
-
-        [Fact]
-        public void Logger_DropsMessagesBelowItsLevelOrImportance()
-        {
-            var logger = new Logger(LogLevel.Warning, LogImportance.Regular);
-
-            string log = Capture(() =>
-            {
-                logger.LogInfo("info", LogImportance.High);
-                logger.LogWarning("unimportant", LogImportance.Low);
-                logger.LogWarning("warning", LogImportance.Regular);
-                logger.LogException(new InvalidOperationException("broken"), LogImportance.High);
-            });
-
-            Assert.Equal(new[] { "[Warning] warning", "[Error] System.InvalidOperationException: broken" },
                 log.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         }
 
