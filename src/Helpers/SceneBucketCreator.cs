@@ -10,19 +10,20 @@ namespace Mosaic.Feather.Runtime.Helpers
     [DefaultExecutionOrder(-11000)]
     public class SceneBucketCreator : MonoBehaviour
     {
+        private object _sceneBucketIdentifier;
     
         private void Awake()
         { 
             // Keys on whichever scene is active at Awake, which may differ from this component's
             // own scene under additive loading.
-            FeatherDL.CreateBucket(FeatherSettings.ActiveSceneBucketIdentifier);
+            _sceneBucketIdentifier = FeatherSettings.ActiveSceneBucketIdentifier;
+            FeatherDL.CreateBucket(_sceneBucketIdentifier);
         }
 
         private void OnDestroy()
         {
-            // Recomputes the active scene at destroy; if it changed since Awake, a different
-            // bucket is disposed or the lookup throws.
-            FeatherDL.DisposeBucket(FeatherSettings.ActiveSceneBucketIdentifier);
+            // Disposes the bucket Awake created, even if the active scene has changed since.
+            FeatherDL.DisposeBucket(_sceneBucketIdentifier);
         }
     }
 }

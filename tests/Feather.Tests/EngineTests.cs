@@ -130,6 +130,7 @@ namespace Feather.Tests
             Send(strings, "Awake");
             Assert.True(Buckets.Keys.ToHashSet().SetEquals(new object[] { "default", holder, Scene, "ui" }));
 
+            SceneManager.SetActiveScene(SceneManager.CreateScene("Other"));
             Object.Destroy(holder);
             Send(strings, "OnDestroy");
             Assert.Equal(new object[] { "default" }, Buckets.Keys);

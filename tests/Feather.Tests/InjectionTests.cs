@@ -53,6 +53,10 @@ namespace Feather.Tests
         {
             [InjectAll] public IWeapon NotAList = new Weapon("old");
             [Inject(BucketMode.GameObject)] public IWeapon OnGameObject = new Weapon("old");
+            public List<IWeapon> Received;
+
+            [InjectAll]
+            private void Receive(List<IWeapon> all, IWeapon notAList) => Received = all;
         }
 
         private class Page
@@ -142,6 +146,8 @@ namespace Feather.Tests
             Assert.Equal("old", squire.OnGameObject.Name);
             Assert.Contains("field 'NotAList' which is not a list", log);
             Assert.Contains("field 'OnGameObject' is not set correctly", log);
+            Assert.Null(squire.Received);
+            Assert.Contains("method 'Receive' which has a parameter that is not a list", log);
         }
 
         [Fact]

@@ -9,10 +9,6 @@ namespace Feather.Tests
 {
     public class LocationTests : FeatherTest
     {
-        /// <summary>
-        /// Clearing leaves the bucket map listing the cleared bucket, so only this test's own type is
-        /// cleared.
-        /// </summary>
         private class Banner : IDependency
         {
         }
@@ -28,6 +24,10 @@ namespace Feather.Tests
                 FeatherDL.ClearBucket(identifier);
                 Assert.Empty(Buckets[identifier].Dependencies);
             }
+
+            var banner = new Banner();
+            FeatherDL.Bind<Banner>().To(banner).Bind();
+            Assert.Same(banner, FeatherDL.Resolve<Banner>().Any());
 
             FeatherDL.DisposeBucket("ui");
             Assert.False(Buckets.ContainsKey("ui"));
@@ -122,6 +122,7 @@ namespace Feather.Tests
             Assert.Empty(FeatherDL.Resolve<IWeapon>().All());
             Assert.Null(FeatherDL.Resolve<IWeapon>().AnySafe());
             Assert.Empty(FeatherDL.Resolve<IWeapon>().AllSafe());
+            Assert.Empty(((DependencyLocator)FeatherDL.DependencyLocator).DependencyBucketMap.GetBucketsOfDependency(typeof(IWeapon)));
         }
     
         /// <summary>

@@ -26,7 +26,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
 
         /// <summary>
         /// With a behaviour, only its scene is walked, inactive objects included; without one,
-        /// every loaded scene is searched, also including inactive objects.
+        /// every loaded scene is searched, also including inactive objects. Injection walks the same.
         /// </summary>
         public void ProvideSceneDependencies(MonoBehaviour behaviour = null)
         {
@@ -60,9 +60,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                 return;
             }
             
-            // Unlike the provide pass, this search omits inactive objects, so disabled components
-            // in the no-argument path get no injection.
-            foreach (var monoBehaviour in Object.FindObjectsByType<MonoBehaviour>(FindObjectsSortMode.InstanceID))
+            foreach (var monoBehaviour in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.InstanceID))
             {
                 this.Injector.Inject(monoBehaviour);
             }

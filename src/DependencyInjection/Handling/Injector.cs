@@ -199,10 +199,13 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                 if (methodInfo.IsDefined(typeof(InjectAllAttribute)))
                 {
                     Type[] types = methodInfo.GetParameters().Select(parameter => parameter.ParameterType).ToArray();
-                    // Non-list parameters are dropped rather than padded, so a method mixing list
-                    // and non-list parameters receives too few arguments when invoked.
+                    if (types.Any(type => !type.IsGenericType || type.GetGenericTypeDefinition() != typeof(System.Collections.Generic.List<>)))
+                    {
+                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on method '" + methodInfo.Name + "' which has a parameter that is not a list.", Logs_LogImportance.Informative);
+                        continue;
+                    }
+
                     object[] resolvedObjects = types
-                        .Where(type => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
                         .Select(type => type.GetGenericArguments()[0])
                         .Select(ResolveAll).ToArray();
                     methodInfo.Invoke(target, resolvedObjects);

@@ -39,8 +39,7 @@ namespace Mosaic.Feather.Runtime.DependencyLocation.Buckets
         }
 
         /// <summary>
-        /// Empties the bucket without touching the bucket map, which then still lists this bucket
-        /// for the cleared types.
+        /// Empties the bucket without touching the bucket map; the manager unmaps the types first.
         /// </summary>
         public void Clear()
         {

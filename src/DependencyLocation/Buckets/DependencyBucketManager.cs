@@ -66,6 +66,9 @@ namespace Mosaic.Feather.Runtime.DependencyLocation.Buckets
         {
             if (_buckets.TryGetValue(identifier, out var bucket))
             {
+                foreach (var dependency in bucket.Dependencies.Keys)
+                    _bucketMap.UnbindDependencyToBucket(dependency, identifier);
+
                 bucket.Clear();
                 return;
             }

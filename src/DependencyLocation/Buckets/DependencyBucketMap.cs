@@ -39,25 +39,26 @@ namespace Mosaic.Feather.Runtime.DependencyLocation.Buckets
 
         
         /// <summary>
-        /// Throws rather than returning an empty set, so callers can tell an absent type apart.
+        /// Returns a new empty set for a type bound to no bucket.
         /// </summary>
         public HashSet<object>  GetBucketsOfDependency(Type dependency)
         {
             if (Map.TryGetValue(dependency, out var buckets) && buckets is { Count: > 0 })
                 return buckets;
 
-            throw new KeyNotFoundException($"[Feather] Dependency '{dependency}' is not bound to any buckets.");
+            return new HashSet<object>();
         }
 
         /// <summary>
-        /// Turns any lookup failure into false with a null set.
+        /// False with an empty set for a type bound to no bucket; any lookup failure gives false
+        /// with a null set.
         /// </summary>
         public bool TryGetBucketsOfDependency(Type dependency, out HashSet<object> buckets)
         {
             try
             {
                 buckets = GetBucketsOfDependency(dependency);
-                return true;
+                return buckets.Count > 0;
             }
             catch (KeyNotFoundException)
             {
