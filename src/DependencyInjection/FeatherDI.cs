@@ -6,9 +6,9 @@ using Mosaic.Feather.Runtime.DependencyLocation.Abstractions.Binding;
 using Mosaic.Feather.Runtime.DependencyLocation.Abstractions.Resolution;
 using Mosaic.Feather.Runtime.Logs;
 using Mosaic.Feather.Runtime.Settings;
+using Mosaic.Logs.Runtime.Abstractions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Logs_LogImportance = Mosaic.Logs.Runtime.Abstractions.LogImportance;
 
 namespace Mosaic.Feather.Runtime.DependencyInjection
 {
@@ -57,7 +57,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection
             IResolver resolver = dependencyLocator.Resolver;
             Handler = new DependencyHandler(binder, resolver);
 
-            FeatherLogs.LogInfo("[Feather] FeatherDI initialized.", Logs_LogImportance.Informative);
+            FeatherLogs.LogInfo("[Feather] FeatherDI initialized.", LogImportance.Informative);
         }
     }
 }

@@ -7,8 +7,8 @@ using Mosaic.Feather.Runtime.DependencyInjection.Attributes.Injection;
 using Mosaic.Feather.Runtime.DependencyLocation.Abstractions.Resolution;
 using Mosaic.Feather.Runtime.Logs;
 using Mosaic.Feather.Runtime.Settings;
+using Mosaic.Logs.Runtime.Abstractions;
 using UnityEngine;
-using Logs_LogImportance = Mosaic.Logs.Runtime.Abstractions.LogImportance;
 
 namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
 {
@@ -134,7 +134,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                     // types are rejected and logged.
                     if (!fieldType.IsGenericType || fieldType.GetGenericTypeDefinition() != typeof(System.Collections.Generic.List<>))
                     {
-                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on field '" + fieldInfo.Name + "' which is not a list.", Logs_LogImportance.Informative);
+                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on field '" + fieldInfo.Name + "' which is not a list.", LogImportance.Informative);
                         // Skips to the next member, which also skips any later checks for this
                         // one.
                         continue;
@@ -168,7 +168,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                     var propertyType = propertyInfo.PropertyType;
                     if (!propertyType.IsGenericType || propertyType.GetGenericTypeDefinition() != typeof(System.Collections.Generic.List<>))
                     {
-                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on property '" + propertyInfo.Name + "' which is not a list.", Logs_LogImportance.Informative);
+                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on property '" + propertyInfo.Name + "' which is not a list.", LogImportance.Informative);
                         continue;
                     }
 
@@ -201,7 +201,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                     Type[] types = methodInfo.GetParameters().Select(parameter => parameter.ParameterType).ToArray();
                     if (types.Any(type => !type.IsGenericType || type.GetGenericTypeDefinition() != typeof(System.Collections.Generic.List<>)))
                     {
-                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on method '" + methodInfo.Name + "' which has a parameter that is not a list.", Logs_LogImportance.Informative);
+                        FeatherLogs.LogError("[Feather] InjectAll attribute is defined on method '" + methodInfo.Name + "' which has a parameter that is not a list.", LogImportance.Informative);
                         continue;
                     }
 
@@ -235,7 +235,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
             bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
             if (bucketIdentifier is null)
             {
-                FeatherLogs.LogError("[Feather] Inject attribute on field '" + fieldInfo.Name + "' is not set correctly. Ignored injection.", Logs_LogImportance.Informative);
+                FeatherLogs.LogError("[Feather] Inject attribute on field '" + fieldInfo.Name + "' is not set correctly. Ignored injection.", LogImportance.Informative);
                 return;
             }
             
@@ -259,7 +259,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
             bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
             if (bucketIdentifier is null)
             {
-                FeatherLogs.LogError("[Feather] Inject attribute on property '" + propertyInfo.Name + "' is not set correctly. Ignored injection.", Logs_LogImportance.Informative);
+                FeatherLogs.LogError("[Feather] Inject attribute on property '" + propertyInfo.Name + "' is not set correctly. Ignored injection.", LogImportance.Informative);
                 return;
             }
 
@@ -285,7 +285,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
             object bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
             if (bucketIdentifier is null)
             {
-                FeatherLogs.LogError("[Feather] Inject attribute on method '" + methodInfo.Name + "' is not set correctly. Ignored injection.", Logs_LogImportance.Informative);
+                FeatherLogs.LogError("[Feather] Inject attribute on method '" + methodInfo.Name + "' is not set correctly. Ignored injection.", LogImportance.Informative);
                 return;
             }
             
