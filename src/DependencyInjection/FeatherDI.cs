@@ -2,8 +2,6 @@ using Mosaic.Feather.Runtime.DependencyInjection.Abstractions.Handling;
 using Mosaic.Feather.Runtime.DependencyInjection.Behaviours;
 using Mosaic.Feather.Runtime.DependencyInjection.Handling;
 using Mosaic.Feather.Runtime.DependencyLocation;
-using Mosaic.Feather.Runtime.DependencyLocation.Abstractions.Binding;
-using Mosaic.Feather.Runtime.DependencyLocation.Abstractions.Resolution;
 using Mosaic.Feather.Runtime.Logs;
 using Mosaic.Feather.Runtime.Settings;
 using Mosaic.Logs.Runtime.Abstractions;
@@ -52,10 +50,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void Initialize()
         {
-            var dependencyLocator = FeatherDL.DependencyLocator;
-            IBinder binder = dependencyLocator.Binder;
-            IResolver resolver = dependencyLocator.Resolver;
-            Handler = new DependencyHandler(binder, resolver);
+            Handler = new DependencyHandler(FeatherDL.DependencyLocator.Binder, FeatherDL.DependencyLocator.Resolver);
 
             FeatherLogs.LogInfo("[Feather] FeatherDI initialized.", LogImportance.Informative);
         }

@@ -22,9 +22,7 @@ namespace Mosaic.Feather.Runtime.DependencyLocation
         {
             // Reading settings here loads the configuration asset, so a missing asset fails at
             // startup.
-            var defaultBucketIdentifier = FeatherSettings.DefaultBucketIdentifier; 
-            var otherBuckets = FeatherSettings.OtherBuckets;
-            DependencyLocator = new DependencyLocator(defaultBucketIdentifier, otherBuckets);
+            DependencyLocator = new DependencyLocator(FeatherSettings.DefaultBucketIdentifier, FeatherSettings.OtherBuckets);
         }
         
         #region Bucket Management

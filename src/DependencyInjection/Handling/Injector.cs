@@ -76,12 +76,10 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
         /// </summary>
         private object SmartResolve(Type type, object target)
         {
-            object bucketIdentifier = null;
-            object result = null;
+            object result;
             if (target is MonoBehaviour mono)
             {
-                bucketIdentifier = mono.gameObject;
-                result = Resolve(type, bucketIdentifier);
+                result = Resolve(type, mono.gameObject);
                 if (result is not null)
                 {
                     return result;
@@ -90,16 +88,13 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
 
             // Uses the active scene, not the target's scene, so an object in an additively loaded
             // scene may resolve from another scene's bucket.
-            bucketIdentifier = FeatherSettings.ActiveSceneBucketIdentifier;
-            result = Resolve(type, bucketIdentifier);
+            result = Resolve(type, FeatherSettings.ActiveSceneBucketIdentifier);
             if (result is not null)
             {
                 return result;
             }
             
-            bucketIdentifier = FeatherSettings.DefaultBucketIdentifier;
-            result = Resolve(type, bucketIdentifier);
-            return result;
+            return Resolve(type, FeatherSettings.DefaultBucketIdentifier);
         }
 
         public void Inject(object target)
@@ -222,63 +217,50 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
             // Cast assumes the attribute exists, which holds because the caller checked IsDefined
             // first.
             var injectAttribute = (InjectAttribute)Attribute.GetCustomAttribute(fieldInfo, typeof(InjectAttribute));
-            object bucketIdentifier;
-
-            object result = null;
             if (injectAttribute.Smart)
             {
-                result = SmartResolve(fieldInfo.FieldType, target);
-                fieldInfo.SetValue(target, result);
+                fieldInfo.SetValue(target, SmartResolve(fieldInfo.FieldType, target));
                 return;
             }
             
-            bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
+            object bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
             if (bucketIdentifier is null)
             {
                 FeatherLogs.LogError("[Feather] Inject attribute on field '" + fieldInfo.Name + "' is not set correctly. Ignored injection.", LogImportance.Informative);
                 return;
             }
             
-            result = Resolve(fieldInfo.FieldType, bucketIdentifier);
-            fieldInfo.SetValue(target, result);
+            fieldInfo.SetValue(target, Resolve(fieldInfo.FieldType, bucketIdentifier));
         }
         
         private void HandleInject(object target, PropertyInfo propertyInfo)
         {
             var injectAttribute = (InjectAttribute)Attribute.GetCustomAttribute(propertyInfo, typeof(InjectAttribute));
-            object bucketIdentifier;
-
-            object result = null;
             if (injectAttribute.Smart)
             {
-                result = SmartResolve(propertyInfo.PropertyType, target);
-                propertyInfo.SetValue(target, result);
+                propertyInfo.SetValue(target, SmartResolve(propertyInfo.PropertyType, target));
                 return;
             }
 
-            bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
+            object bucketIdentifier = GetBucketIdentifier(target, injectAttribute.CustomBucket, injectAttribute.BucketMode, injectAttribute.BucketIdentifier);
             if (bucketIdentifier is null)
             {
                 FeatherLogs.LogError("[Feather] Inject attribute on property '" + propertyInfo.Name + "' is not set correctly. Ignored injection.", LogImportance.Informative);
                 return;
             }
 
-            result = Resolve(propertyInfo.PropertyType, bucketIdentifier);
-            propertyInfo.SetValue(target, result);
+            propertyInfo.SetValue(target, Resolve(propertyInfo.PropertyType, bucketIdentifier));
         }
         
         private void HandleInject(object target, MethodInfo methodInfo)
         {
             var injectAttribute = (InjectAttribute)Attribute.GetCustomAttribute(methodInfo, typeof(InjectAttribute));
             Type[] types = methodInfo.GetParameters().Select(parameter => parameter.ParameterType).ToArray();
-            object[] result = null;
-
             if (injectAttribute.Smart)
             {
                 // Each parameter is resolved on its own, so different parameters may come from
                 // different buckets.
-                result = types.Select(type => SmartResolve(type, target)).ToArray();
-                methodInfo.Invoke(target, result);
+                methodInfo.Invoke(target, types.Select(type => SmartResolve(type, target)).ToArray());
                 return;
             }
             
@@ -289,8 +271,7 @@ namespace Mosaic.Feather.Runtime.DependencyInjection.Handling
                 return;
             }
             
-            result = types.Select(type => Resolve(type, bucketIdentifier)).ToArray();
-            methodInfo.Invoke(target, result);
+            methodInfo.Invoke(target, types.Select(type => Resolve(type, bucketIdentifier)).ToArray());
         }
         
         /// <summary>
