@@ -44,8 +44,8 @@ namespace Mosaic.Feather.Runtime.Settings
         /// </summary>
         public static object GetSceneBucketIdentifier(object target = null)
         {
-            if (target is UnityEngine.MonoBehaviour b)
-                return b.gameObject.scene;
+            if (target is UnityEngine.MonoBehaviour monoBehaviour)
+                return monoBehaviour.gameObject.scene;
 
             return ActiveSceneBucketIdentifier;
         }

@@ -44,9 +44,9 @@ namespace Mosaic.Feather.Runtime.DependencyLocation.Buckets
             if (otherIdentifiers == null)
                 return;
             
-            foreach (var i in otherIdentifiers)
+            foreach (var otherIdentifier in otherIdentifiers)
             {
-                CreateBucket(i);
+                CreateBucket(otherIdentifier);
             }
         }
 
